@@ -40,7 +40,7 @@ public static class Program
 	{
 		Host.Reset();
 		GameObject menuUi = new GameObject("MenuUi");
-		AddText(menuUi, "John " + Constant.VERSION);
+		AddText(menuUi, "Space to play, J for the knight " + Constant.VERSION);
 		menuHandler = menuUi.AddComponent<MenuHandler>();
 
 		GameObject game = new GameObject("GameHandler");

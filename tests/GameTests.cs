@@ -89,7 +89,7 @@ public class GameTests
 	[Fact]
 	public void SpaceInTheMenuStartsANewGame()
 	{
-		Assert.StartsWith("Menu | John v1.8.0 |", Do());
+		Assert.StartsWith("Menu | Space to play", Do());
 		Assert.Equal("Game | John | Level 1/17 | 0:00 | Lives: 3 | player (0.00, 0.00, -25.00) johnMaterial", Do("space"));
 	}
 
