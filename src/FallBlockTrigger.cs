@@ -33,7 +33,7 @@ public class FallBlockTrigger : MonoBehaviour
 		// The start position is taken only once, so a later call cannot record a fallen position.
 		if (!hasInitialised)
 		{
-			startPosition = fallBlock.position;
+			startPosition = fallBlock.localPosition;
 		}
 		hasInitialised = true;
 	}
