@@ -21,12 +21,11 @@ public class SinPos : MonoBehaviour
 	
 	private void Update()
 	{
-		float cossy = Mathf.Sin(angle);
 		speed = Mathf.Cos(angle) * extent;
-		float sinned = cossy * extent;
+		float offset = Mathf.Sin(angle) * extent;
 		// The offset is extent times the sine along axes, so the object swings from start minus
 		// extent to start plus extent.
-		transform.localPosition = startPosition + new Vector3(axes.x * sinned, axes.y * sinned, axes.z * sinned);
+		transform.localPosition = startPosition + new Vector3(axes.x * offset, axes.y * offset, axes.z * offset);
 		angle += rate * Time.deltaTime;
 	}
 }
