@@ -68,5 +68,5 @@ public class Constant : object
 	/// <summary>
 	/// Degrees-to-radians factor, about 0.01745; dividing radians by it gives degrees.
 	/// </summary>
-	public const float RAD_VALF = (3.1415926536f) / (180.0f);
+	public const float DEG_TO_RAD = 3.1415926536f / 180f;
 }

@@ -5,9 +5,9 @@ using UnityEngine;
 public static class ProgramUtil
 {
     // An arctangent over the full circle, in degrees from -180 to 180.
-    public static float ATanFull(float adjacent, float opposite)
+    public static float ATanFull(float x, float z)
     {
         // Arguments go to Atan2 as (x, z), so 0 degrees faces +z and 90 faces +x; (1, 0) gives 90.
-        return Mathf.Atan2(adjacent, opposite) / Constant.RAD_VALF;
+        return Mathf.Atan2(x, z) / Constant.DEG_TO_RAD;
     }
 }
