@@ -154,16 +154,15 @@ public class GameHandler : MonoBehaviour
 		// lookups below find the new level's Spawn, Orb, Door1 and Vortex.
 		ClearLevels();
 		levels[GameState.level - 1].SetActive(true);
-		GameObject spawn = GameObject.Find("Spawn");
-		playerHandler.Spawn(spawn.transform.localPosition);
+		playerHandler.Spawn(GameObject.Find("Spawn").transform.localPosition);
 		orb = GameObject.Find("Orb").transform;
 		door1 = GameObject.Find("Door1").transform;
-		door1.transform.localPosition = GameObject.Find("Door1Start").transform.localPosition;
+		door1.localPosition = GameObject.Find("Door1Start").transform.localPosition;
 		GameObject temp = GameObject.Find("Door2");
 		if (temp != null)
 		{
 			door2 = temp.transform;
-			door2.transform.localPosition = GameObject.Find("Door2Start").transform.localPosition;
+			door2.localPosition = GameObject.Find("Door2Start").transform.localPosition;
 		}
 		vortex = GameObject.Find("Vortex").transform;
 		temp = GameObject.Find("TeleporterIn");

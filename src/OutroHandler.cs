@@ -25,8 +25,8 @@ public class OutroHandler : MonoBehaviour
 		switch (GameState.outroPhase)
 		{
 			case 0:
-				gameCamera.transform.position = cameraPosition.position;
-				gameCamera.transform.LookAt(john);
+				gameCamera.position = cameraPosition.position;
+				gameCamera.LookAt(john);
 				john.Translate(Constant.BED_DESCEND * Time.deltaTime);
 				gun.Translate(Constant.GUN_DESCEND * Time.deltaTime);
 				if (john.position.y < 28f)
