@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Constant : object
+public class Constant
 {
 	public const string VERSION = "v1.8.0";
 	public const string CREDIT = "JalviVel © 2024";
