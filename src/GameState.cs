@@ -13,7 +13,7 @@ public class GameState
 	public static bool debug = false;
 	public static bool knight = false;
 
-	public static int lives = 3;
+	public static int lives = Constant.START_LIVES;
 	public static int seconds = 0;
 	public static int winSeconds = 0;
 	public static int level = Constant.INVALID;
